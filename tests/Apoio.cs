@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -55,7 +56,24 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Controle<TextBox>(tela, "txtArquivo").Text = caminho;
 			string[] radios = { "rbAtualizar", "rbSelecionarAlterados", "rbSelecionarExcluidos" };
 			Controle<RadioButton>(tela, radios[escolha]).Checked = true;
+			// Uma MessageBox bloquearia o teste: o relógio fecha-a e o teste falha.
+			List<string> caixas = new List<string>();
+			Timer relogio = new Timer();
+			relogio.Interval = 100;
+			relogio.Tick += (s, e) =>
+			{
+				foreach (Form f in new List<Form>(System.Windows.Forms.Application.OpenForms.Cast<Form>()))
+				{
+					if (f == tela)
+						continue;
+					caixas.Add(f.GetType().Name + " " + f.Text);
+					f.Close();
+				}
+			};
+			relogio.Start();
 			Controle<Button>(tela, botao).PerformClick();
+			relogio.Stop();
+			Assert.Empty(caixas);
 			return tela;
 		}
 

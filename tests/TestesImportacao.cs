@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +11,8 @@ using Autodesk.Revit.Structural.Enums;
 using Autodesk.Revit.Symbols;
 using VALDEVIK.BELSAVIK.Exportador;
 using VALDEVIK.BELSAVIK.InterfaceModelador;
+using VALDEVIK.GeomCS;
+using VALDEVIK.UTILREV;
 using Xunit;
 using Element = Autodesk.Revit.Element;
 using Application = Autodesk.Revit.Application;
@@ -102,6 +105,35 @@ namespace VALDEVIK.BELSAVIK.Testes
 			RSTLaje laje = Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9302);
 			Assert.Equal(5.0, laje.m_anginc, 6);
 			Assert.Equal(2, Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9301).m_ctrnos.Count);
+		}
+
+		private static double[] Lados(RSTLisCoord secao)
+		{
+			List<RSTCoord> c = secao.m_coords;
+			return c.Select((p, i) => Math.Round(CGeom.Geodis(p.m_x, p.m_y, c[(i + 1) % c.Count].m_x, c[(i + 1) % c.Count].m_y), 6)).ToArray();
+		}
+
+		[Fact]
+		public void PilaresRedondoEEmLVemDasFamiliasDaPastaDoRegistro()
+		{
+			Application revit = new Application();
+			RSTDat dat = Apoio.Exemplo();
+
+			Apoio.Importar(revit, dat);
+
+			List<string> familias = Apoio.Elementos<Family>(revit.ActiveDocument).Select(f => f.Name).ToList();
+			Assert.Contains(SecoesPil.SECPILCIRC, familias);
+			Assert.Contains("VALDEVIK_POLI006", familias);
+			FamilyInstance redondo = Instancia(revit, 9502);
+			Assert.Equal("M_Concrete-Round-Column-VALDEVIK 30.0cm", redondo.Name);
+			Assert.Equal(30 / 30.48, UtilRev.PegarParamDouble(redondo.Symbol.Parameters, "b"), 9);
+			Assert.Equal("VALDEVIK_POLI006-001", Instancia(revit, 9503).Name);
+
+			RSTDat volta = Apoio.Exportar(revit);
+			RSTPilar pr = volta.m_pilares.Single(p => p.m_id == 9502);
+			Assert.Equal(1, pr.m_icircular);
+			Assert.Equal(30.0, pr.m_diam, 6);
+			Assert.Equal(Lados(dat.m_pilares.Single(p => p.m_id == 9503).m_secao), Lados(volta.m_pilares.Single(p => p.m_id == 9503).m_secao));
 		}
 
 		[Fact]
