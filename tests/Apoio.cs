@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Autodesk.Revit;
+using Autodesk.Revit.Elements;
 using VALDEVIK.BELSAVIK.Exportador;
 using VALDEVIK.BELSAVIK.InterfaceModelador;
 using Xunit;
@@ -111,6 +112,21 @@ namespace VALDEVIK.BELSAVIK.Testes
 			g.m_nomarqxml = Path.GetTempFileName();
 			Assert.True(g.Gravar(dat), g.m_msgerro);
 			return g.m_nomarqxml;
+		}
+
+		public static RSTPav Pav(RSTDat dat, string nome)
+		{
+			return dat.m_pavs.First(p => p.m_nompav == nome);
+		}
+
+		// A instância que traz o "Unique VALDEVIK ID" dado.
+		public static FamilyInstance Instancia(Autodesk.Revit.Application revit, int idvaldevik)
+		{
+			return Elementos<FamilyInstance>(revit.ActiveDocument).FirstOrDefault(f =>
+			{
+				Parameter p = Valor(f, RSTBase.UNIQUEIDTQS);
+				return p != null && p.AsInteger() == idvaldevik;
+			});
 		}
 
 		public static Parameter Valor(Element e, string nome)

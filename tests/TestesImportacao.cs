@@ -22,17 +22,6 @@ namespace VALDEVIK.BELSAVIK.Testes
 	// Os trabalhos do comando: exportar e importar pela tela, como o Execute a abre.
 	public class TestesImportacao
 	{
-		private static RSTPav Pav(RSTDat dat, string nome)
-		{
-			return dat.m_pavs.First(p => p.m_nompav == nome);
-		}
-
-		private static FamilyInstance Instancia(Application revit, int idvaldevik)
-		{
-			return Apoio.Elementos<FamilyInstance>(revit.ActiveDocument).FirstOrDefault(
-				f => f.Parameters.Cast<Parameter>().Any(p => p.Definition.Name == RSTBase.UNIQUEIDTQS && p.AsInteger() == idvaldevik));
-		}
-
 		private static string[] Ids(TelaInicial tela, string lista)
 		{
 			return Apoio.Controle<ListView>(tela, lista).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
@@ -76,7 +65,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 			inclinada.m_anginc = 5.0;
 			inclinada.m_ptoretaini = new RSTCoord(600, 0, 300);
 			inclinada.m_ptoretafin = new RSTCoord(900, 0, 300);
-			Pav(dat, "Cobertura").m_lajes.Add(inclinada);
+			Apoio.Pav(dat, "Cobertura").m_lajes.Add(inclinada);
 
 			TelaInicial tela = Apoio.Importar(revit, dat);
 
@@ -85,13 +74,13 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Level cobertura = Apoio.Elementos<Level>(doc).Single(l => l.Name == "Cobertura");
 			Assert.Equal(300 / 30.48, cobertura.Elevation, 6);
 			Assert.Contains(Apoio.Elementos<Level>(doc), l => l.Name == "Terreo");
-			FamilyInstance v1 = Instancia(revit, 9201);
+			FamilyInstance v1 = Apoio.Instancia(revit, 9201);
 			Assert.Equal("VALDEVIK 20.0 x 50.0", v1.Name);
 			Assert.Equal(500 / 30.48, ((LocationCurve)v1.Location).Curve.get_EndPoint(1).X, 6);
 			Assert.Single(Apoio.Elementos<Opening>(doc), o => o.Host == v1);
-			Assert.Equal("VALDEVIK 20.0x40.0", Instancia(revit, 9501).Name);
-			Assert.Equal(StructuralType.Column, Instancia(revit, 9501).StructuralType);
-			Assert.Equal("VALDEVIK 80.0 x 100.0 x 40.0", Instancia(revit, 9401).Name);
+			Assert.Equal("VALDEVIK 20.0x40.0", Apoio.Instancia(revit, 9501).Name);
+			Assert.Equal(StructuralType.Column, Apoio.Instancia(revit, 9501).StructuralType);
+			Assert.Equal("VALDEVIK 80.0 x 100.0 x 40.0", Apoio.Instancia(revit, 9401).Name);
 			Floor l1 = Apoio.Elementos<Floor>(doc).First();
 			Assert.Equal("VALDEVIK h=12", l1.Name);
 			Assert.Single(Apoio.Elementos<Opening>(doc), o => o.Host == l1);
@@ -102,9 +91,9 @@ namespace VALDEVIK.BELSAVIK.Testes
 
 			// A exportação devolve a inclinação e o furo da laje
 			RSTDat volta = Apoio.Exportar(revit);
-			RSTLaje laje = Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9302);
+			RSTLaje laje = Apoio.Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9302);
 			Assert.Equal(5.0, laje.m_anginc, 6);
-			Assert.Equal(2, Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9301).m_ctrnos.Count);
+			Assert.Equal(2, Apoio.Pav(volta, "Cobertura").m_lajes.Single(l => l.m_id == 9301).m_ctrnos.Count);
 		}
 
 		private static double[] Lados(RSTLisCoord secao)
@@ -124,10 +113,10 @@ namespace VALDEVIK.BELSAVIK.Testes
 			List<string> familias = Apoio.Elementos<Family>(revit.ActiveDocument).Select(f => f.Name).ToList();
 			Assert.Contains(SecoesPil.SECPILCIRC, familias);
 			Assert.Contains("VALDEVIK_POLI006", familias);
-			FamilyInstance redondo = Instancia(revit, 9502);
+			FamilyInstance redondo = Apoio.Instancia(revit, 9502);
 			Assert.Equal("M_Concrete-Round-Column-VALDEVIK 30.0cm", redondo.Name);
 			Assert.Equal(30 / 30.48, UtilRev.PegarParamDouble(redondo.Symbol.Parameters, "b"), 9);
-			Assert.Equal("VALDEVIK_POLI006-001", Instancia(revit, 9503).Name);
+			Assert.Equal("VALDEVIK_POLI006-001", Apoio.Instancia(revit, 9503).Name);
 
 			RSTDat volta = Apoio.Exportar(revit);
 			RSTPilar pr = volta.m_pilares.Single(p => p.m_id == 9502);
@@ -142,15 +131,15 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Application revit = new Application();
 			Apoio.Importar(revit, Apoio.Exemplo());
 			RSTDat dat = Apoio.Exemplo();
-			Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202).m_b = 25;
+			Apoio.Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202).m_b = 25;
 			dat.m_pilares.RemoveAll(p => p.m_id == 9501);
 			dat.m_fundacs[0].m_ptins.m_x = 50;
 
 			TelaInicial tela = Apoio.Importar(revit, dat);
 
-			Assert.Equal("VALDEVIK 25.0 x 50.0", Instancia(revit, 9202).Name);
-			Assert.Null(Instancia(revit, 9501));
-			Assert.Equal(50 / 30.48, ((LocationPoint)Instancia(revit, 9401).Location).Point.X, 6);
+			Assert.Equal("VALDEVIK 25.0 x 50.0", Apoio.Instancia(revit, 9202).Name);
+			Assert.Null(Apoio.Instancia(revit, 9501));
+			Assert.Equal(50 / 30.48, ((LocationPoint)Apoio.Instancia(revit, 9401).Location).Point.X, 6);
 			Assert.Contains("9202", Ids(tela, "lvAlteracao"));
 			Assert.Contains("9401", Ids(tela, "lvAlteracao"));
 			Assert.Contains("9501", Ids(tela, "lvExclusao"));
@@ -164,12 +153,12 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Apoio.Importar(revit, Apoio.Exemplo());
 			int antes = Apoio.Elementos<Element>(revit.ActiveDocument).Count;
 			RSTDat dat = Apoio.Exemplo();
-			Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202).m_b = 25;
+			Apoio.Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202).m_b = 25;
 
 			TelaInicial tela = Apoio.Importar(revit, dat, 1);
 
 			Assert.Equal(1, tela.tiposelecao);
-			FamilyInstance v2 = Instancia(revit, 9202);
+			FamilyInstance v2 = Apoio.Instancia(revit, 9202);
 			Assert.Equal("VALDEVIK 20.0 x 50.0", v2.Name);
 			Assert.Equal(antes, Apoio.Elementos<Element>(revit.ActiveDocument).Count);
 			Assert.Equal(new Element[] { v2 }, revit.ActiveDocument.Selection.Elements.Cast<Element>());
@@ -181,7 +170,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Application revit = new Application();
 			RSTDat dat = Apoio.Exemplo();
 			// Viga de seção triangular e pilar de cinco lados, sem família VALDEVIK_POLI005
-			RSTViga viga = Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202);
+			RSTViga viga = Apoio.Pav(dat, "Cobertura").m_vigas.Single(v => v.m_id == 9202);
 			viga.m_secao.m_coords.RemoveAt(3);
 			RSTPilar pilar = dat.m_pilares.Single(p => p.m_id == 9503);
 			pilar.m_secao.m_coords.RemoveAt(3);
@@ -189,9 +178,9 @@ namespace VALDEVIK.BELSAVIK.Testes
 			TelaInicial tela = Apoio.Importar(revit, dat);
 
 			Assert.Equal(new[] { 9202, 9503 }, tela.m_gerenx.m_lista_erros.Select(e => e.ID).OrderBy(i => i));
-			Assert.Null(Instancia(revit, 9202));
-			Assert.Null(Instancia(revit, 9503));
-			Assert.NotNull(Instancia(revit, 9201));
+			Assert.Null(Apoio.Instancia(revit, 9202));
+			Assert.Null(Apoio.Instancia(revit, 9503));
+			Assert.NotNull(Apoio.Instancia(revit, 9201));
 		}
 
 		[Fact]

@@ -151,7 +151,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					{
 						RSTPav pavrst = rstdat_rst.m_pavs[j];
 						if (pavrst.m_nompav.ToUpper() != pavtqs.m_nompav.ToUpper()) continue;
-						if (GeomCS.CGeom.Geocomparavalor(pavrst.m_cota, pavtqs.m_cota) != 0)
+						if (GeomCS.CGeom.Geocomparavalor(pavrst.m_cota, pavtqs.m_cota) == 0)
 						{
 							m_pavimentos_alterar.Add(pavtqs);
 							if (!m_level_by_id.ContainsKey(pavtqs.m_id)) m_level_by_id.Add(pavtqs.m_id, pavtqs.m_nompav);
@@ -1946,6 +1946,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				for (j = 0; j < m_idsfuros.Count; j++)
 				{
 					Autodesk.Revit.Elements.Opening opexist = m_idsfuros[j];
+					if (opexist.Host.Id.Value != vigaid.Id.Value) continue;
 					ElementId idop2 = opexist.Id;
 					m_revit.ActiveDocument.Delete(ref idop2);
 				}
@@ -2268,21 +2269,21 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			{
 				if (par3 != null)
 				{
-					// Both branches write dfssup into the base offset and dfsinf into the top
+					// Both branches write dfsinf into the base offset and dfssup into the top
 					// offset.
-					par3.Set(-UtilRev.GeoCMP(dfssup));
+					par3.Set(-UtilRev.GeoCMP(dfsinf));
 				}
 			}
 			else
 			{
 				if (par3 != null)
 				{
-					par3.Set(-UtilRev.GeoCMP(dfssup));
+					par3.Set(-UtilRev.GeoCMP(dfsinf));
 				}
 			}
 			if (par4 != null)
 			{
-				par4.Set(-UtilRev.GeoCMP(dfsinf));
+				par4.Set(-UtilRev.GeoCMP(dfssup));
 			}
 			ParameterSet pset2 = resp.Parameters;
 			foreach (Parameter param in pset2)

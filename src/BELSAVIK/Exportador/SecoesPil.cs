@@ -422,7 +422,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
                 FamilySymbol fscAchada = po.Value;
                 fscLast = fscAchada;
 
-                double diammem = UtilRev.PegarParamDouble(fscAchada.Parameters, "b");
+                double diammem = UtilRev.GeoPCM(UtilRev.PegarParamDouble(fscAchada.Parameters, "b"));
                 // A cached circular symbol whose "b" matches the diameter within 0.001 is reused
                 // instead of duplicated.
                 if (Math.Abs(diammem - rstpilar.m_diam) > 0.001) continue;
