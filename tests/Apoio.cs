@@ -21,6 +21,13 @@ namespace VALDEVIK.BELSAVIK.Testes
 	public static class Apoio
 	{
 		public static readonly string Pasta = AppDomain.CurrentDomain.BaseDirectory;
+		private static int m_arquivos = 0;
+
+		// Arquivo de troca novo na pasta de saída dos testes
+		public static string NovoArquivo()
+		{
+			return Path.Combine(Pasta, "troca" + (++m_arquivos) + ".xml");
+		}
 
 		static Apoio()
 		{
@@ -85,7 +92,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 
 		public static RSTDat Exportar(Autodesk.Revit.Application revit)
 		{
-			string arq = Path.GetTempFileName();
+			string arq = NovoArquivo();
 			TelaInicial tela = Operar(revit, arq, "btnExportar");
 			Assert.Equal(0, tela.tiposelecao);
 			tela.Close();
@@ -109,7 +116,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 		public static string Gravar(RSTDat dat)
 		{
 			Gerenx g = new Gerenx();
-			g.m_nomarqxml = Path.GetTempFileName();
+			g.m_nomarqxml = NovoArquivo();
 			Assert.True(g.Gravar(dat), g.m_msgerro);
 			return g.m_nomarqxml;
 		}

@@ -201,7 +201,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Assert.True(Apoio.Controle<Button>(semarq, "btnExportar").Enabled);
 			Assert.Equal(antes, Apoio.Elementos<Element>(revit.ActiveDocument).Count);
 
-			string arq = Path.Combine(Path.GetTempPath(), "exportado.xml");
+			string arq = Apoio.NovoArquivo();
 			TelaInicial exp = Apoio.Operar(revit, arq, "btnExportar");
 			Assert.Equal(0, exp.tiposelecao);
 			Assert.Equal("Level 1", Apoio.Ler(arq).m_pavs[0].m_nompav);
