@@ -85,6 +85,12 @@ namespace VALDEVIK.BELSAVIK.Testes
 			return tela;
 		}
 
+		// Os ids de uma das listas da tela (lvAlteracao, lvInsercao, lvExclusao)
+		public static string[] Ids(TelaInicial tela, string lista)
+		{
+			return Controle<ListView>(tela, lista).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+		}
+
 		public static TelaInicial Importar(Autodesk.Revit.Application revit, RSTDat dat, int escolha = 0)
 		{
 			return Operar(revit, Gravar(dat), "btnImportar", escolha);

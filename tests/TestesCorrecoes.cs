@@ -23,8 +23,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 
 			Level cobertura = Apoio.Elementos<Level>(revit.ActiveDocument).Single(l => l.Name == "Cobertura");
 			Assert.Equal(320 / 30.48, cobertura.Elevation, 6);
-			string[] alterados = Apoio.Controle<System.Windows.Forms.ListView>(tela, "lvAlteracao").Items
-				.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray();
+			string[] alterados = Apoio.Ids(tela, "lvAlteracao");
 			Assert.Contains("9102", alterados);
 			Assert.DoesNotContain("9101", alterados);
 		}

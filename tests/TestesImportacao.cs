@@ -22,11 +22,6 @@ namespace VALDEVIK.BELSAVIK.Testes
 	// Os trabalhos do comando: exportar e importar pela tela, como o Execute a abre.
 	public class TestesImportacao
 	{
-		private static string[] Ids(TelaInicial tela, string lista)
-		{
-			return Apoio.Controle<ListView>(tela, lista).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-		}
-
 		[Fact]
 		public void ExportarGravaOQueODocumentoTem()
 		{
@@ -87,7 +82,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Assert.Single(Apoio.Elementos<ModelLine>(doc), m => m.Name == "Slope Arrow");
 			Assert.Equal("Edifício Exemplo", doc.ProjectInformation.get_Parameter(BuiltInParameter.PROJECT_NAME).AsString());
 			Assert.Equal("Cliente Exemplo", doc.ProjectInformation.get_Parameter(BuiltInParameter.CLIENT_NAME).AsString());
-			Assert.Contains("9201", Ids(tela, "lvInsercao"));
+			Assert.Contains("9201", Apoio.Ids(tela, "lvInsercao"));
 
 			// A exportação devolve a inclinação e o furo da laje
 			RSTDat volta = Apoio.Exportar(revit);
@@ -140,10 +135,10 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Assert.Equal("VALDEVIK 25.0 x 50.0", Apoio.Instancia(revit, 9202).Name);
 			Assert.Null(Apoio.Instancia(revit, 9501));
 			Assert.Equal(50 / 30.48, ((LocationPoint)Apoio.Instancia(revit, 9401).Location).Point.X, 6);
-			Assert.Contains("9202", Ids(tela, "lvAlteracao"));
-			Assert.Contains("9401", Ids(tela, "lvAlteracao"));
-			Assert.Contains("9501", Ids(tela, "lvExclusao"));
-			Assert.DoesNotContain("9201", Ids(tela, "lvAlteracao"));
+			Assert.Contains("9202", Apoio.Ids(tela, "lvAlteracao"));
+			Assert.Contains("9401", Apoio.Ids(tela, "lvAlteracao"));
+			Assert.Contains("9501", Apoio.Ids(tela, "lvExclusao"));
+			Assert.DoesNotContain("9201", Apoio.Ids(tela, "lvAlteracao"));
 		}
 
 		[Fact]

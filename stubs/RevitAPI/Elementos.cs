@@ -310,7 +310,6 @@ namespace Autodesk.Revit.Symbols
     {
         internal List<FamilySymbol> m_simbolos = new List<FamilySymbol>();
 
-        public int Size { get { return m_simbolos.Count; } }
         public FamilySymbolSetIterator ForwardIterator() { return new FamilySymbolSetIterator(new List<FamilySymbol>(m_simbolos)); }
         public IEnumerator GetEnumerator() { return ForwardIterator(); }
     }

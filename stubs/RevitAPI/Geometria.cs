@@ -52,7 +52,6 @@ namespace Autodesk.Revit.Geometry
     {
         internal List<GeometryObject> m_lista = new List<GeometryObject>();
 
-        public int Size { get { return m_lista.Count; } }
         public IEnumerator GetEnumerator() { return m_lista.GetEnumerator(); }
     }
 
@@ -153,8 +152,6 @@ namespace Autodesk.Revit.Geometry
         {
         }
         public void Append(Curve item) { m_lista.Add(item); }
-        public int Size { get { return m_lista.Count; } }
-        public Curve this[int index] { get { return m_lista[index]; } }
         public IEnumerator GetEnumerator() { return m_lista.GetEnumerator(); }
     }
 

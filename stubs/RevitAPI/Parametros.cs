@@ -50,12 +50,10 @@ namespace Autodesk.Revit.Parameters
 
     public class DefinitionGroup
     {
-        internal DefinitionGroup(string nome)
+        internal DefinitionGroup()
         {
-            Name = nome;
             Definitions = new Definitions();
         }
-        public string Name { get; private set; }
         public Definitions Definitions { get; private set; }
     }
 
@@ -70,7 +68,7 @@ namespace Autodesk.Revit.Parameters
         public DefinitionGroup Create(string name)
         {
             if (!m_mapa.ContainsKey(name))
-                m_mapa[name] = new DefinitionGroup(name);
+                m_mapa[name] = new DefinitionGroup();
             return m_mapa[name];
         }
     }

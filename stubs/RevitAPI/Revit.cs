@@ -49,7 +49,7 @@ namespace Autodesk.Revit
         {
             Create = new Creation.Application();
             Options = new ApplicationOptions();
-            ActiveDocument = new Document(this);
+            ActiveDocument = new Document();
         }
 
         public Document ActiveDocument { get; private set; }
@@ -144,7 +144,7 @@ namespace Autodesk.Revit
         internal List<Element> m_elementos = new List<Element>();
         private int m_proximoid = 100;
 
-        internal Document(Application aplicacao)
+        internal Document()
         {
             Settings = new Settings();
             Selection = new Selection();
@@ -323,9 +323,6 @@ namespace Autodesk.Revit
             m_lista.Add(element);
             return true;
         }
-        public bool Contains(Element element) { return m_lista.Contains(element); }
-        public int Size { get { return m_lista.Count; } }
-        public bool IsEmpty { get { return m_lista.Count == 0; } }
         public IEnumerator GetEnumerator() { return m_lista.GetEnumerator(); }
     }
 
@@ -347,7 +344,6 @@ namespace Autodesk.Revit
         {
             m_lista = lista;
         }
-        public int Size { get { return m_lista.Count; } }
         public ParameterSetIterator ForwardIterator() { return new ParameterSetIterator(m_lista); }
         public IEnumerator GetEnumerator() { return ForwardIterator(); }
     }
