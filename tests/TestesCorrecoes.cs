@@ -8,7 +8,7 @@ using Application = Autodesk.Revit.Application;
 
 namespace VALDEVIK.BELSAVIK.Testes
 {
-	// Os quatro deslizes da importação.
+	// Os deslizes da importação.
 	public class TestesCorrecoes
 	{
 		[Fact]
@@ -84,6 +84,19 @@ namespace VALDEVIK.BELSAVIK.Testes
 
 			Assert.Equal("M_Concrete-Round-Column", Apoio.Instancia(revit, 9504).Name);
 			Assert.DoesNotContain(Apoio.Elementos<FamilySymbol>(revit.ActiveDocument), s => s.Name.EndsWith("VALDEVIK 30.0cm"));
+		}
+
+		[Fact]
+		public void LajeIgualNaoEhCriadaDeNovo()
+		{
+			Application revit = new Application();
+			Apoio.Importar(revit, Apoio.Exemplo());
+
+			TelaInicial tela = Apoio.Importar(revit, Apoio.Exemplo());
+
+			Assert.Single(Apoio.Elementos<Floor>(revit.ActiveDocument));
+			Assert.Empty(Apoio.Ids(tela, "lvInsercao"));
+			Assert.Single(Apoio.Pav(Apoio.Exportar(revit), "Cobertura").m_lajes, l => l.m_id == 9301);
 		}
 	}
 }

@@ -217,10 +217,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
 								if (lajerst.m_id == lajetqs.m_id)
 								{
 									// The contour-by-contour check runs only when height, offset
-									// and contour count all compare non-zero. A slab that passes
-									// every contour comparison leaves through the break without
-									// being added. Any other matched slab falls through to
-									// m_lajes_alterar.
+									// and contour count all compare equal. A slab that passes
+									// every contour comparison is marked found and leaves through
+									// the break without being added. Any other matched slab falls
+									// through to m_lajes_alterar.
 									if (GeomCS.CGeom.Geocomparavalor(lajerst.m_h, lajetqs.m_h) != 0 &&
 										GeomCS.CGeom.Geocomparavalor(lajerst.m_dfs, lajetqs.m_dfs) != 0 &&
 										lajerst.m_ctrnos.Count == lajetqs.m_ctrnos.Count)
@@ -241,6 +241,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 										}
 										if (tudoigual)
 										{
+											lajeencontrada = true;
 											break;
 										}
 									}
