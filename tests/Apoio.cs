@@ -55,8 +55,9 @@ namespace VALDEVIK.BELSAVIK.Testes
 			return (T)tela.Controls.Find(nome, true)[0];
 		}
 
-		// Abre a tela com um Gerenx novo e clica em Exportar ou Importar.
-		public static TelaInicial Operar(Autodesk.Revit.Application revit, string caminho, string botao, int escolha = 0)
+		// Abre a tela com um Gerenx novo e clica em Exportar ou Importar; sem a lista caixas,
+		// uma MessageBox faz o teste falhar.
+		public static TelaInicial Operar(Autodesk.Revit.Application revit, string caminho, string botao, int escolha = 0, List<string> caixas = null)
 		{
 			TelaInicial tela = new TelaInicial();
 			tela.m_gerenx = NovoGerenx(revit);
@@ -64,8 +65,9 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Controle<TextBox>(tela, "txtArquivo").Text = caminho;
 			string[] radios = { "rbAtualizar", "rbSelecionarAlterados", "rbSelecionarExcluidos" };
 			Controle<RadioButton>(tela, radios[escolha]).Checked = true;
-			// Uma MessageBox bloquearia o teste: o relógio fecha-a e o teste falha.
-			List<string> caixas = new List<string>();
+			// Uma MessageBox bloquearia o teste: o relógio fecha-a e a anota.
+			bool esperadas = caixas != null;
+			if (!esperadas) caixas = new List<string>();
 			Timer relogio = new Timer();
 			relogio.Interval = 100;
 			relogio.Tick += (s, e) =>
@@ -81,7 +83,7 @@ namespace VALDEVIK.BELSAVIK.Testes
 			relogio.Start();
 			Controle<Button>(tela, botao).PerformClick();
 			relogio.Stop();
-			Assert.Empty(caixas);
+			if (!esperadas) Assert.Empty(caixas);
 			return tela;
 		}
 
@@ -91,9 +93,9 @@ namespace VALDEVIK.BELSAVIK.Testes
 			return Controle<ListView>(tela, lista).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
 		}
 
-		public static TelaInicial Importar(Autodesk.Revit.Application revit, RSTDat dat, int escolha = 0)
+		public static TelaInicial Importar(Autodesk.Revit.Application revit, RSTDat dat, int escolha = 0, List<string> caixas = null)
 		{
-			return Operar(revit, Gravar(dat), "btnImportar", escolha);
+			return Operar(revit, Gravar(dat), "btnImportar", escolha, caixas);
 		}
 
 		public static RSTDat Exportar(Autodesk.Revit.Application revit)

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.Elements;
+using Autodesk.Revit.Enums;
+using Autodesk.Revit.Parameters;
 using Autodesk.Revit.Symbols;
 using VALDEVIK.BELSAVIK.InterfaceModelador;
 using VALDEVIK.BELSAVIK.Exportador;
@@ -8,7 +12,7 @@ using Application = Autodesk.Revit.Application;
 
 namespace VALDEVIK.BELSAVIK.Testes
 {
-	// Os deslizes da importação.
+	// Os deslizes da importação e da exportação.
 	public class TestesCorrecoes
 	{
 		[Fact]
@@ -97,6 +101,48 @@ namespace VALDEVIK.BELSAVIK.Testes
 			Assert.Single(Apoio.Elementos<Floor>(revit.ActiveDocument));
 			Assert.Empty(Apoio.Ids(tela, "lvInsercao"));
 			Assert.Single(Apoio.Pav(Apoio.Exportar(revit), "Cobertura").m_lajes, l => l.m_id == 9301);
+		}
+
+		[Fact]
+		public void FamiliaQueNaoCarregaNaoInterrompeAImportacao()
+		{
+			string rfa = Path.Combine(Apoio.Pasta, "Families", "M_Concrete-Round-Column.rfa");
+			string familia = File.ReadAllText(rfa);
+			File.WriteAllText(rfa, "");
+			try
+			{
+				Application revit = new Application();
+				List<string> caixas = new List<string>();
+
+				TelaInicial tela = Apoio.Importar(revit, Apoio.Exemplo(), 0, caixas);
+
+				Assert.NotEmpty(caixas);
+				Assert.Contains(tela.m_gerenx.m_lista_erros, e => e.ID == 9502);
+				Assert.Null(Apoio.Instancia(revit, 9502));
+				Assert.NotNull(Apoio.Instancia(revit, 9202));
+				Assert.Single(Apoio.Elementos<Floor>(revit.ActiveDocument));
+			}
+			finally
+			{
+				File.WriteAllText(rfa, familia);
+			}
+		}
+
+		[Fact]
+		public void ExportacaoGuardaOTituloQueVemAntesDoId()
+		{
+			Application revit = new Application();
+			// O documento já liga um parâmetro Titulo às vigas, antes do id do VALDEVIK.
+			revit.Options.SharedParametersFilename = Apoio.NovoArquivo();
+			Definition titulo = revit.OpenSharedParameterFile().Groups.Create("Projeto").Definitions.Create("Titulo", ParameterType.Text);
+			CategorySet vigas = revit.Create.NewCategorySet();
+			vigas.Insert(revit.ActiveDocument.Settings.Categories[BuiltInCategory.OST_StructuralFraming]);
+			revit.ActiveDocument.ParameterBindings.Insert(titulo, revit.Create.NewInstanceBinding(vigas));
+			Apoio.Importar(revit, Apoio.Exemplo());
+
+			Apoio.Exportar(revit);
+
+			Assert.Equal("V1", Apoio.Valor(Apoio.Instancia(revit, 9201), "Titulo").AsString());
 		}
 	}
 }

@@ -40,6 +40,7 @@ namespace VALDEVIK.Debw
         }
         byte[] bytes = System.Text.Encoding.Default.GetBytes(msg);
         m_debw.m_fstream.Write(bytes, 0, bytes.Length);
+        m_debw.m_fstream.Flush();
       }
 
     }

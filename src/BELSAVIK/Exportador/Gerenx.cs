@@ -1167,9 +1167,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			RSTFuroVig rstfurovig = new RSTFuroVig(SetIDSpecif(op));
 			CurveArray crarr = op.BoundaryCurves;
 			int idhost = op.Host.Id.Value;
-			// Throws when the opening's host beam was not extracted before it, since the element
+			// Null when the opening's host beam was not extracted before it, since the element
 			// iteration order decides this.
-			RSTViga rstviga = m_idsvigas[idhost];
+			RSTViga rstviga = m_idsvigas.ContainsKey(idhost) ? m_idsvigas[idhost] : null;
 			// Significa que o elemento não é encontrado na  viga
 			// ou seja a lista de carregamento está incorreta
 			if (rstviga == null) return;
@@ -1810,6 +1810,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			{
 				m_beam_temp = m_secoespil.CarregarFamilia(m_revit, RSTViga.PARAMFAMRET);
 			}
+			if (m_beam_temp == null) return null;
 			// New sizes are made by duplicating the rectangular beam template and then setting its
 			// b and h. The result is indexed so that later beams with the same size reuse it.
 			Autodesk.Revit.Symbols.FamilySymbol newsymbol = (Autodesk.Revit.Symbols.FamilySymbol)this.m_beam_temp.Duplicate(descsec);
@@ -1950,6 +1951,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					if (opexist.Host.Id.Value != vigaid.Id.Value) continue;
 					ElementId idop2 = opexist.Id;
 					m_revit.ActiveDocument.Delete(ref idop2);
+					m_idsfuros.RemoveAt(j--);
 				}
 
 				if (rstfurovig.m_ifurocirc == 1)
@@ -2459,8 +2461,8 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				if (floor == null) return null;
 			}
 
-			// Every layer of the floor type is given the full thickness. The type can be shared,
-			// so every floor of that type is affected.
+			// The layers of the floor type keep their proportions and together take the full
+			// thickness. The type is shared by every floor of that thickness.
 			SetThicknessSlab(floor, UtilRev.GeoCMP(hlaje));
 			ParameterSet pset = floor.Parameters;
 			if (pset == null) return null;
@@ -2484,9 +2486,14 @@ namespace VALDEVIK.BELSAVIK.Exportador
 		}
 		public void SetThicknessSlab(Floor floor, double h)
 		{
+			double total = 0;
 			foreach (Autodesk.Revit.Structural.CompoundStructureLayer ly in floor.FloorType.CompoundStructure.Layers)
 			{
-				ly.Thickness = h;
+				total += ly.Thickness;
+			}
+			foreach (Autodesk.Revit.Structural.CompoundStructureLayer ly in floor.FloorType.CompoundStructure.Layers)
+			{
+				ly.Thickness = h * (ly.Thickness / total);
 			}
 		}
 		//**************** getflooratuais **************
@@ -2974,7 +2981,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				}
 				else if (TITULOTQS == defi.Name)
 				{
-					par.Set(par.ToString());
+					par.Set(par.AsString());
 				}
 				success = en.MoveNext();
 			}
@@ -2988,9 +2995,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			// Atualizar runs before the serialisation, so the saved XML holds the updated derived
 			// data.
 			rstdat.Atualizar();
+			FileStream fw = null;
 			try
 			{
-				FileStream fw = new FileStream(m_nomarqxml, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
+				fw = new FileStream(m_nomarqxml, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
 				if (fw == null)
 				{
 					m_msgerro = string.Format("Não abri [{0}] para gravação", m_nomarqxml);
@@ -3003,6 +3011,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			}
 			catch (Exception ey)
 			{
+				if (fw != null) fw.Close();
 				m_msgerro = string.Format("Erro na gravação do arquivo [{0}]", m_nomarqxml);
 				m_msgerro += ey.Message;
 				return false;
@@ -3018,9 +3027,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
 		{
 			//***** Deve limpar a lista antes do deserialize ************
 			rstdat.Limpar();
+			FileStream fr = null;
 			try
 			{
-				FileStream fr = new FileStream(m_nomarqxml, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None);
+				fr = new FileStream(m_nomarqxml, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None);
 				if (fr == null)
 				{
 					m_msgerro = string.Format("Não abri [{0}] para leitura", m_nomarqxml);
@@ -3035,6 +3045,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			}
 			catch (Exception ey)
 			{
+				if (fr != null) fr.Close();
 				m_msgerro = string.Format("Erro na leitura do arquivo [{0}]", m_nomarqxml);
 				m_msgerro += ey.Message;
 				return false;

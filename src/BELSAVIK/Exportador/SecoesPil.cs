@@ -494,9 +494,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
             // carrega e pega a família
             Family fam = null;
             revit.ActiveDocument.LoadFamily(nomarq, ref fam);
-            // Only the first symbol of the loaded family is returned.
-            FamilySymbolSetIterator fss = fam.Symbols.ForwardIterator();
-            while (fss.MoveNext())
+            // Only the first symbol of the loaded family is returned; a family that did not load
+            // gives the error below.
+            FamilySymbolSetIterator fss = (fam == null) ? null : fam.Symbols.ForwardIterator();
+            while (fss != null && fss.MoveNext())
             {
                 FamilySymbol x = fss.Current as FamilySymbol;
                 if (x != null) return x;

@@ -49,6 +49,7 @@ namespace VALDEVIK.BELSAVIK.InterfaceModelador
         public override void Atualizar()
         {
             m_ptins.Atualizar();
+            m_secao.Atualizar();
         }//end void Atualizar
 
         public override void Imprimir()
