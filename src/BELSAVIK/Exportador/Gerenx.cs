@@ -1060,9 +1060,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				RSTCoord rcoord = new RSTCoord(UTILREV.UtilRev.GeoPCM(xyz.X), UTILREV.UtilRev.GeoPCM(xyz.Y), UTILREV.UtilRev.GeoPCM(xyz.Z));
 				rstlisoord.m_coords.Add(rcoord);
 			}
-			// Coleta informações da família para garantir o cast correto
-			Autodesk.Revit.Symbols.FamilySymbol fs = inst.Symbol as Autodesk.Revit.Symbols.FamilySymbol;
-			Autodesk.Revit.Elements.Family fm = fs.Family as Autodesk.Revit.Elements.Family;
+			// Coleta informações da família
+			Autodesk.Revit.Symbols.FamilySymbol fs = inst.Symbol;
+			Autodesk.Revit.Elements.Family fm = fs.Family;
 			if (fs == null || fm == null)
 			{
 				MessageBox.Show("Viga sem família definida");
@@ -1074,7 +1074,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			// parameter. The creation code negates them again when it writes them back.
 			double dfsini = -UTILREV.UtilRev.GeoPCM(UTILREV.UtilRev.PegarParamDouble(inst.Parameters, RSTViga.PARAMDFSINI));
 			double dfsfin = -UTILREV.UtilRev.GeoPCM(UTILREV.UtilRev.PegarParamDouble(inst.Parameters, RSTViga.PARAMDFSFIN));
-			int aligncur = (int)UTILREV.UtilRev.PegarParamInt(inst.Parameters, RSTViga.PARAMZJUSTF);
+			int aligncur = UTILREV.UtilRev.PegarParamInt(inst.Parameters, RSTViga.PARAMZJUSTF);
 			double bsec = UTILREV.UtilRev.GeoPCM(UTILREV.UtilRev.PegarParamDouble(fs.Parameters, RSTViga.PARAMB));
 			double hsec = UTILREV.UtilRev.GeoPCM(UTILREV.UtilRev.PegarParamDouble(fs.Parameters, RSTViga.PARAMH));
 			// Turns the justified offset into the offset of the top face. For example, aligncur 1
@@ -1556,7 +1556,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 		// Extrai as informações gerais do Projeto.
 		public void AdicionarInfoProj(RSTDat rstdat, Autodesk.Revit.Elements.ProjectInfo prj)
 		{
-			RSTDadProj dadproj = new RSTDadProj();
 			rstdat.m_dadproj.m_titproj = prj.get_Parameter(BuiltInParameter.PROJECT_NAME).AsString();
 			rstdat.m_dadproj.m_titcli = prj.get_Parameter(BuiltInParameter.CLIENT_NAME).AsString();
 			VerificarInfoProj(rstdat.m_dadproj.m_titproj, rstdat.m_dadproj.m_titcli);
@@ -1639,7 +1638,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			Location loc = resp.Location;
 			LocationPoint locp = loc as LocationPoint;
 			XYZ pt1 = locp.Point;
-			double angloc1 = locp.Rotation;
 			// The rotation axis is the line from the insertion point toward (0,0,1). The check
 			// stops that line from having zero length.
 			XYZ ptinf = new XYZ(0, 0, 1);
@@ -1857,7 +1855,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				// Changing the type, the axis and the parameters in place keeps the existing
 				// element and its Revit id. Columns, slabs and foundations are deleted and
 				// recreated instead.
-				fam.Symbol = sym as Autodesk.Revit.Symbols.FamilySymbol;
+				fam.Symbol = sym;
 				LocationCurve loc = fam.Location as LocationCurve;
 				if (null != loc)
 				{
@@ -2022,13 +2020,12 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			Autodesk.Revit.Creation.Application creapp = m_revit.Create;
 			Autodesk.Revit.Geometry.CurveArray curves = creapp.NewCurveArray();
 			double radius = bsec / 2;
-			double vradius = radius;
 			// Two arcs through the two axis end points, one bulging up and one bulging down, close
 			// the circle of diameter bsec.
 			XYZ p1 = new XYZ(UtilRev.GeoCMP(xc - vx * radius), UtilRev.GeoCMP(yc - vy * radius), UtilRev.GeoCMP(zc));
 			XYZ p2 = new XYZ(UtilRev.GeoCMP(xc + vx * radius), UtilRev.GeoCMP(yc + vy * radius), UtilRev.GeoCMP(zc));
-			XYZ pc = new XYZ(UtilRev.GeoCMP(xc), UtilRev.GeoCMP(yc), UtilRev.GeoCMP(zc + vradius));
-			XYZ pb = new XYZ(UtilRev.GeoCMP(xc), UtilRev.GeoCMP(yc), UtilRev.GeoCMP(zc - vradius));
+			XYZ pc = new XYZ(UtilRev.GeoCMP(xc), UtilRev.GeoCMP(yc), UtilRev.GeoCMP(zc + radius));
+			XYZ pb = new XYZ(UtilRev.GeoCMP(xc), UtilRev.GeoCMP(yc), UtilRev.GeoCMP(zc - radius));
 			curves.Append(creapp.NewArc(p1, p2, pc));
 			curves.Append(creapp.NewArc(p1, p2, pb));
 			return curves;
@@ -2216,7 +2213,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			Location loc = resp.Location;
 			LocationPoint locp = loc as LocationPoint;
 			XYZ pt1 = locp.Point;
-			double angloc1 = locp.Rotation;
 			XYZ pt2 = new XYZ(0, 0, 1);
 			if (UtilRev.CoordIguais(pt1, pt2))
 			{
@@ -2232,7 +2228,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			// angulo normalizado
 			CGeom.Geonrmang(ref angtotal);
 			double radang = angtotal * Math.PI / 180.0;
-			bool rotarte = ((Location)locp).Rotate(line, radang);
+			bool rotarte = locp.Rotate(line, radang);
 			if (rotarte != true)
 			{
 				ClasseErros cel = new ClasseErros(id, "Rotação Falha!");
@@ -2613,9 +2609,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					XYZ xyz = new XYZ(rstlaje.m_ctrnos[i].m_coords[j].m_x, rstlaje.m_ctrnos[i].m_coords[j].m_y, rstlaje.m_ctrnos[i].m_coords[j].m_z);
 					poli.Append(xyz);
 				}
-				//************
-				XYZ pt1 = new XYZ();
-				pt1 = poli[0];
 				ElementId elemId = new ElementId();
 				elemId.Value = m_ref_ids[rstlaje.m_id].Value;
 				Autodesk.Revit.Elements.Floor floor = m_revit.ActiveDocument.get_Element(ref elemId) as Autodesk.Revit.Elements.Floor;
@@ -3228,7 +3221,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			Debug.Print("{0} [{1}] cat [{2}] type [{3}] level [{4}]", tipo, inst.Name, strcat, inst.StructuralType, levelname);
 			Autodesk.Revit.Structural.Enums.Material material = inst.Material;
 			Debug.Print("   material [{0}]", material);
-			Autodesk.Revit.Symbols.FamilySymbol sym1 = inst.Symbol as Autodesk.Revit.Symbols.FamilySymbol;
+			Autodesk.Revit.Symbols.FamilySymbol sym1 = inst.Symbol;
 			if (sym1 != null)
 			{
 				Debug.Print("   simb [{0}] id [{1}]", sym1.Name, sym1.Id.Value);
