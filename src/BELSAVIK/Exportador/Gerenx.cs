@@ -649,7 +649,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 							m_secvig.Add(fsym.Name, fsym);
 						}
 					}
-					else if (ctgnome == "Structural Columns")
+					else if (ctgnome == SecoesPil.SECPILCAT)
 					{
 
 						// Column families are handed whole to SecoesPil. The continue leaves the
@@ -1674,19 +1674,19 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				{
 					param.Set(rstfund.m_titulo);
 				}
-				else if (param.Definition.Name == "Offset")
+				else if (param.Definition.Name == RSTFund.PARAMDFS)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(-dfs));
 				}
-				else if (param.Definition.Name == "Length")
+				else if (param.Definition.Name == RSTFund.PARAMCOM)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(hv));
 				}
-				else if (param.Definition.Name == "Width")
+				else if (param.Definition.Name == RSTFund.PARAMLAR)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(br));
 				}
-				else if (param.Definition.Name == "Thickness")
+				else if (param.Definition.Name == RSTFund.PARAMALT)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(hb));
 				}
@@ -1815,11 +1815,11 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			ParameterSet pset = newsymbol.Parameters;
 			foreach (Parameter param in pset)
 			{
-				if (param.Definition.Name == "b")
+				if (param.Definition.Name == RSTViga.PARAMB)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(b));
 				}
-				else if (param.Definition.Name == "h")
+				else if (param.Definition.Name == RSTViga.PARAMH)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(h));
 				}
@@ -2465,7 +2465,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			foreach (Parameter param in pset)
 			{
 
-				if (param.Definition.Name == "Height Offset From Level")
+				if (param.Definition.Name == RSTLaje.PARAMDFSJ)
 				{
 					param.Set(UtilRev.GeoCMP(-dfs));
 				}
@@ -3075,7 +3075,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			}
 			if (m_fundac_temp == null)
 			{
-				m_fundac_temp = m_secoespil.CarregarFamilia(m_revit, "M_Footing-Rectangular");
+				m_fundac_temp = m_secoespil.CarregarFamilia(m_revit, RSTFund.SECFUNDRST);
 			}
 			if (m_fundac_temp == null)
 			{
@@ -3086,15 +3086,15 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			ParameterSet pset = newsymbol.Parameters;
 			foreach (Parameter param in pset)
 			{
-				if (param.Definition.Name == "Length")
+				if (param.Definition.Name == RSTFund.PARAMCOM)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(hv));
 				}
-				else if (param.Definition.Name == "Width")
+				else if (param.Definition.Name == RSTFund.PARAMLAR)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(br));
 				}
-				else if (param.Definition.Name == "Thickness")
+				else if (param.Definition.Name == RSTFund.PARAMALT)
 				{
 					param.Set(UTILREV.UtilRev.GeoCMP(hb));
 				}

@@ -526,11 +526,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
             GetNativeSystemInfo(ref systemInfo);
             switch (systemInfo.wProcessorArchitecture)
             {
-                // 9 and 0 are the AMD64 and Intel constants declared above. IA64 falls into
-                // Unknown.
-                case 9:
+                // IA64 falls into Unknown.
+                case PROCESSOR_ARCHITECTURE_AMD64:
                     return SecoesPil.Platform.X64;
-                case 0:
+                case PROCESSOR_ARCHITECTURE_INTEL:
                     return SecoesPil.Platform.X86;
                 default:
                     return SecoesPil.Platform.Unknown;
