@@ -495,42 +495,42 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			}
 			//* Vigas
 
-			foreach (RSTViga inspav in m_vigas_criar)
+			foreach (RSTViga insviga in m_vigas_criar)
 			{
-				ListViewItem item = lvInsercao.Items.Add(inspav.m_id.ToString());
-				item.SubItems.Add(string.Format("Viga [{0}] ", inspav.m_titulo));
-				item.SubItems.Add(string.Format("[{0}x{1}] ", inspav.m_b, inspav.m_h));
+				ListViewItem item = lvInsercao.Items.Add(insviga.m_id.ToString());
+				item.SubItems.Add(string.Format("Viga [{0}] ", insviga.m_titulo));
+				item.SubItems.Add(string.Format("[{0}x{1}] ", insviga.m_b, insviga.m_h));
 			}
-			foreach (RSTViga alpav in m_vigas_alterar)
+			foreach (RSTViga alviga in m_vigas_alterar)
 			{
-				ListViewItem item = lvAlteracao.Items.Add(alpav.m_id.ToString());
-				item.SubItems.Add(string.Format("Viga [{0}] ", alpav.m_titulo));
-				item.SubItems.Add(string.Format("[{0}x{1}] ", alpav.m_b, alpav.m_h));
+				ListViewItem item = lvAlteracao.Items.Add(alviga.m_id.ToString());
+				item.SubItems.Add(string.Format("Viga [{0}] ", alviga.m_titulo));
+				item.SubItems.Add(string.Format("[{0}x{1}] ", alviga.m_b, alviga.m_h));
 			}
-			foreach (RSTViga expav in m_vigas_excluir)
+			foreach (RSTViga exviga in m_vigas_excluir)
 			{
-				ListViewItem item = lvExclusao.Items.Add(expav.m_id.ToString());
-				item.SubItems.Add(string.Format("Viga [{0}] ", expav.m_titulo));
-				item.SubItems.Add(string.Format("[{0}x{1}] ", expav.m_b, expav.m_h));
+				ListViewItem item = lvExclusao.Items.Add(exviga.m_id.ToString());
+				item.SubItems.Add(string.Format("Viga [{0}] ", exviga.m_titulo));
+				item.SubItems.Add(string.Format("[{0}x{1}] ", exviga.m_b, exviga.m_h));
 			}
 			//*Lajes
-			foreach (RSTLaje inspav in m_lajes_criar)
+			foreach (RSTLaje inslaje in m_lajes_criar)
 			{
-				ListViewItem item = lvInsercao.Items.Add(inspav.m_id.ToString());
-				item.SubItems.Add(string.Format("Laje [{0}] ", inspav.m_titulo));
-				item.SubItems.Add(string.Format("H = [{0}] ", inspav.m_h));
+				ListViewItem item = lvInsercao.Items.Add(inslaje.m_id.ToString());
+				item.SubItems.Add(string.Format("Laje [{0}] ", inslaje.m_titulo));
+				item.SubItems.Add(string.Format("H = [{0}] ", inslaje.m_h));
 			}
-			foreach (RSTLaje alpav in m_lajes_alterar)
+			foreach (RSTLaje allaje in m_lajes_alterar)
 			{
-				ListViewItem item = lvAlteracao.Items.Add(alpav.m_id.ToString());
-				item.SubItems.Add(string.Format("Laje [{0}] ", alpav.m_titulo));
-				item.SubItems.Add(string.Format("H = [{0}] ", alpav.m_h));
+				ListViewItem item = lvAlteracao.Items.Add(allaje.m_id.ToString());
+				item.SubItems.Add(string.Format("Laje [{0}] ", allaje.m_titulo));
+				item.SubItems.Add(string.Format("H = [{0}] ", allaje.m_h));
 			}
-			foreach (RSTLaje expav in m_lajes_excluir)
+			foreach (RSTLaje exlaje in m_lajes_excluir)
 			{
-				ListViewItem item = lvExclusao.Items.Add(expav.m_id.ToString());
-				item.SubItems.Add(string.Format("Laje [{0}] ", expav.m_titulo));
-				item.SubItems.Add(string.Format("H = [{0}] ", expav.m_h));
+				ListViewItem item = lvExclusao.Items.Add(exlaje.m_id.ToString());
+				item.SubItems.Add(string.Format("Laje [{0}] ", exlaje.m_titulo));
+				item.SubItems.Add(string.Format("H = [{0}] ", exlaje.m_h));
 			}
 		}
 		//************ Atualizarelementos *************
@@ -695,9 +695,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					m_revit.ActiveDocument.Selection.Elements.Add(m_revit.ActiveDocument.get_Element(ref elemId));
 				}
 				//************* Adiciona vigas
-				foreach (RSTViga inspav in m_vigas_alterar)
+				foreach (RSTViga rstviga in m_vigas_alterar)
 				{
-					ElementId elemId = m_ref_ids[inspav.m_id];
+					ElementId elemId = m_ref_ids[rstviga.m_id];
 					m_revit.ActiveDocument.Selection.Elements.Add(m_revit.ActiveDocument.get_Element(ref elemId));
 				}
 				//*********** Adiciona as lajes
@@ -723,9 +723,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					m_revit.ActiveDocument.Selection.Elements.Add(m_revit.ActiveDocument.get_Element(ref elemId));
 				}
 				//************** Adiciona as vigas
-				foreach (RSTViga inspav in m_vigas_excluir)
+				foreach (RSTViga rstviga in m_vigas_excluir)
 				{
-					ElementId elemId = m_ref_ids[inspav.m_id];
+					ElementId elemId = m_ref_ids[rstviga.m_id];
 					m_revit.ActiveDocument.Selection.Elements.Add(m_revit.ActiveDocument.get_Element(ref elemId));
 				}
 				//*********** Adiciona as lajes
@@ -1032,13 +1032,13 @@ namespace VALDEVIK.BELSAVIK.Exportador
 		}
 		public void AdicionarPavimentos(RSTDat rstdat, Autodesk.Revit.Elements.Level level)
 		{
-			RSTPav rstav = new RSTPav(SetIDSpecif(level));
-			rstav.m_nompav = level.Name;
-			rstav.m_cota = UTILREV.UtilRev.GeoPCM(level.Elevation);
+			RSTPav rstpav = new RSTPav(SetIDSpecif(level));
+			rstpav.m_nompav = level.Name;
+			rstpav.m_cota = UTILREV.UtilRev.GeoPCM(level.Elevation);
 			List<RSTPav> lstpavs = rstdat.PegarListPavs();
-			lstpavs.Add(rstav);
+			lstpavs.Add(rstpav);
 			ImprimirPavimento(level);
-			m_mapapav[level.Id.Value] = rstav;
+			m_mapapav[level.Id.Value] = rstpav;
 		}
 		public void AdicionarVigas(RSTDat rstdat, FamilyInstance inst)
 		{
@@ -1054,11 +1054,11 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			{
 				return;
 			}
-			RSTLisCoord rstlisoord = new RSTLisCoord();
+			RSTLisCoord rstliscoord = new RSTLisCoord();
 			foreach (XYZ xyz in xyzarr)
 			{
 				RSTCoord rcoord = new RSTCoord(UTILREV.UtilRev.GeoPCM(xyz.X), UTILREV.UtilRev.GeoPCM(xyz.Y), UTILREV.UtilRev.GeoPCM(xyz.Z));
-				rstlisoord.m_coords.Add(rcoord);
+				rstliscoord.m_coords.Add(rcoord);
 			}
 			// Coleta informações da família
 			Autodesk.Revit.Symbols.FamilySymbol fs = inst.Symbol;
@@ -1130,7 +1130,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
 				MontarSecRetangVig(bsec, hsec, lstcoord);
 			}
 			RSTViga rstviga = new RSTViga(SetIDSpecif(inst));
-			rstviga.m_xy = rstlisoord;
+			rstviga.m_xy = rstliscoord;
 			rstviga.m_secao = rlc;
 			rstviga.m_b = bsec;
 			rstviga.m_h = hsec;
@@ -1142,11 +1142,11 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			}
 			// The indexer throws when the beam's level id was never mapped, so the null check
 			// below covers only mapped entries that hold null.
-			RSTPav rstav = m_mapapav[idLevel];
-			if (rstav == null) return;
+			RSTPav rstpav = m_mapapav[idLevel];
+			if (rstpav == null) return;
 			rstviga.DefFamsym(inst.Name);
 			// Adiciona a viga criada ao pavimento e também guarda na coleção de vigas pelo id.
-			List<RSTViga> viglst = rstav.PegarListVigas();
+			List<RSTViga> viglst = rstpav.PegarListVigas();
 			viglst.Add(rstviga);
 			// Insere o id a viga criada para tratamento dos furos.
 			m_idsvigas.Add(inst.Id.Value, rstviga);
@@ -2047,35 +2047,35 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			int rstotal1 = rstdat_valdevik.m_pilares.Count;
 			for (int i1 = 0; i1 < rstotal1; i1++)
 			{
-				RSTPilar pirs = rstdat_valdevik.m_pilares[i1];
+				RSTPilar piltqs = rstdat_valdevik.m_pilares[i1];
 				pilarencontrado = false;
 				int rstotal2 = rstdat_rst.m_pilares.Count;
 				for (int i2 = 0; i2 < rstotal2; i2++)
 				{
-					RSTPilar pitq = rstdat_rst.m_pilares[i2];
-					if (pitq.m_id == pirs.m_id)
+					RSTPilar pilrst = rstdat_rst.m_pilares[i2];
+					if (pilrst.m_id == piltqs.m_id)
 					{
 						pilarencontrado = true;
 
 						// Verificar as alterações
-						int total1 = pirs.m_secao.m_coords.Count;
+						int total1 = piltqs.m_secao.m_coords.Count;
 						// The section vertices are compared only when every scalar field compares
 						// non-zero and the vertex counts match. If all vertices then match, the
 						// break leaves the search without adding the column. Any other matched
 						// column falls through to m_pilares_alterar.
-						if (GeomCS.CGeom.Geocomparavalor(pirs.m_diam, pitq.m_diam) != 0 &&
-							pirs.m_pavinf == pitq.m_pavinf &&
-							pirs.m_pavsup == pitq.m_pavsup &&
-							total1 == pitq.m_secao.m_coords.Count &&
-							GeomCS.CGeom.Geocomparavalor(pirs.m_ang, pitq.m_ang) != 0 &&
-							GeomCS.CGeom.Geocomparavalor(pirs.m_dfsinf, pitq.m_dfsinf) != 0 &&
-							GeomCS.CGeom.Geocomparavalor(pirs.m_dfssup, pitq.m_dfssup) != 0 &&
+						if (GeomCS.CGeom.Geocomparavalor(piltqs.m_diam, pilrst.m_diam) != 0 &&
+							piltqs.m_pavinf == pilrst.m_pavinf &&
+							piltqs.m_pavsup == pilrst.m_pavsup &&
+							total1 == pilrst.m_secao.m_coords.Count &&
+							GeomCS.CGeom.Geocomparavalor(piltqs.m_ang, pilrst.m_ang) != 0 &&
+							GeomCS.CGeom.Geocomparavalor(piltqs.m_dfsinf, pilrst.m_dfsinf) != 0 &&
+							GeomCS.CGeom.Geocomparavalor(piltqs.m_dfssup, pilrst.m_dfssup) != 0 &&
 							(GeomCS.CGeom.Geocomparacoord3(
-								pirs.m_ptins.m_x, pirs.m_ptins.m_y, pirs.m_ptins.m_z,
-								pitq.m_ptins.m_x, pitq.m_ptins.m_y, pitq.m_ptins.m_z) != 0))
+								piltqs.m_ptins.m_x, piltqs.m_ptins.m_y, piltqs.m_ptins.m_z,
+								pilrst.m_ptins.m_x, pilrst.m_ptins.m_y, pilrst.m_ptins.m_z) != 0))
 						{
-							RSTLisCoord csrd1 = pirs.m_secao;
-							RSTLisCoord cspt2 = pitq.m_secao;
+							RSTLisCoord csrd1 = piltqs.m_secao;
+							RSTLisCoord cspt2 = pilrst.m_secao;
 							bool inverte1 = false;
 							bool inverte2 = false;
 							int iprimeiro1 = 0;
@@ -2086,33 +2086,33 @@ namespace VALDEVIK.BELSAVIK.Exportador
 							// NormalizarIndice below.
 							csrd1.Normalizar(out inverte1, out iprimeiro1);
 							cspt2.Normalizar(out inverte2, out iprimeiro2);
-							bool alteracabo = true;
+							bool tudoigual = true;
 							for (int i5 = 0; i5 < total1; i5++)
 							{
 								int j1 = NormalizarIndice(total1, i5, inverte1, iprimeiro1);
-								RSTCoord crd1 = pirs.m_secao.m_coords[j1];
+								RSTCoord crd1 = piltqs.m_secao.m_coords[j1];
 								int j2 = NormalizarIndice(total1, i5, inverte2, iprimeiro2);
-								RSTCoord cpt2 = pitq.m_secao.m_coords[j2];
+								RSTCoord cpt2 = pilrst.m_secao.m_coords[j2];
 								if (GeomCS.CGeom.Geocomparacoord3(
 									crd1.m_x, crd1.m_y, crd1.m_z,
 									cpt2.m_x, cpt2.m_y, cpt2.m_z) == 0)
 								{
-									alteracabo = false;
+									tudoigual = false;
 									break;
 								}
 							}
-							if (alteracabo)
+							if (tudoigual)
 							{
 								break;
 							}
 						}
-						m_pilares_alterar.Add(pirs);
+						m_pilares_alterar.Add(piltqs);
 						break;
 					}
 				}
 				if (pilarencontrado != true)
 				{
-					m_pilares_criar.Add(pirs);
+					m_pilares_criar.Add(piltqs);
 				}
 			}
 		}
@@ -2228,8 +2228,8 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			// angulo normalizado
 			CGeom.Geonrmang(ref angtotal);
 			double radang = angtotal * Math.PI / 180.0;
-			bool rotarte = locp.Rotate(line, radang);
-			if (rotarte != true)
+			bool rotated = locp.Rotate(line, radang);
+			if (rotated != true)
 			{
 				ClasseErros cel = new ClasseErros(id, "Rotação Falha!");
 				m_lista_erros.Add(cel);
@@ -2704,35 +2704,35 @@ namespace VALDEVIK.BELSAVIK.Exportador
 			textbox.Update();
 			getflooratuais();
 			// O pavimento da vista ativa do revit não é excluído
-			string avtorev = m_revit.ActiveDocument.ActiveView.Name;
+			string nomvistaativa = m_revit.ActiveDocument.ActiveView.Name;
 
-			foreach (RSTPav rstav in this.m_pavimentos_excluir)
+			foreach (RSTPav rstpav in this.m_pavimentos_excluir)
 			{
-				if (rstav.m_nompav != avtorev)
+				if (rstpav.m_nompav != nomvistaativa)
 				{
-					textbox.AppendText(DateTime.Now.ToString() + " - Excluindo pavimento = " + rstav.m_nompav + " : " + rstav.m_id + "\r\n");
+					textbox.AppendText(DateTime.Now.ToString() + " - Excluindo pavimento = " + rstpav.m_nompav + " : " + rstpav.m_id + "\r\n");
 					textbox.Update();
 					prg.PerformStep();
 					prg.Update();
-					Level le = this.m_level[m_levelname[rstav.m_nompav]];
+					Level le = this.m_level[m_levelname[rstpav.m_nompav]];
 					if (le != null)
 					{
-						DeleteElemIdRevit(rstav.m_id);
-						m_levelname.Remove(rstav.m_nompav);
-						m_level.Remove(rstav.m_id);
+						DeleteElemIdRevit(rstpav.m_id);
+						m_levelname.Remove(rstpav.m_nompav);
+						m_level.Remove(rstpav.m_id);
 					}
 				}
 			}
 			prg.Parent.Update();
-			foreach (RSTPav rstav in this.m_pavimentos_alterar)
+			foreach (RSTPav rstpav in this.m_pavimentos_alterar)
 			{
-				textbox.AppendText(DateTime.Now.ToString() + " - Verificando pavimento = " + rstav.m_nompav + " : " + rstav.m_id + "\r\n");
+				textbox.AppendText(DateTime.Now.ToString() + " - Verificando pavimento = " + rstpav.m_nompav + " : " + rstpav.m_id + "\r\n");
 				textbox.Update();
 				prg.PerformStep();
 				prg.Update();
 
 				// The indexers throw when the level name was not indexed during extraction.
-				int oldid = this.m_levelname[rstav.m_nompav];
+				int oldid = this.m_levelname[rstpav.m_nompav];
 				Level le = this.m_level[oldid];
 				if (le != null)
 				{
@@ -2743,53 +2743,53 @@ namespace VALDEVIK.BELSAVIK.Exportador
 						{
 							// Verifica se o nome do projetista corresponde ao nome importado também
 							// garante no Modelador que se o Nome for alterado no VALDEVIK também será alterado no Modelador.
-							if (m_levelname.ContainsKey(rstav.m_nompav))
+							if (m_levelname.ContainsKey(rstpav.m_nompav))
 							{
-								param.Set(rstav.m_nompav);
+								param.Set(rstpav.m_nompav);
 								// Faz a remoção do nome antigo e id antigo caso o nome não exista.
 								m_level.Remove(oldid);
-								m_levelname.Remove(rstav.m_nompav);
-								if (!m_level.ContainsKey(rstav.m_id))
+								m_levelname.Remove(rstpav.m_nompav);
+								if (!m_level.ContainsKey(rstpav.m_id))
 								{
 									// Insere o nome e o id antigo
-									m_level.Add(rstav.m_id, le);
-									if (!m_levelname.ContainsKey(rstav.m_nompav))
+									m_level.Add(rstpav.m_id, le);
+									if (!m_levelname.ContainsKey(rstpav.m_nompav))
 									{
-										m_levelname.Add(rstav.m_nompav, rstav.m_id);
+										m_levelname.Add(rstpav.m_nompav, rstpav.m_id);
 									}
 								}
 							}
-							else param.Set(rstav.m_nompav);
+							else param.Set(rstpav.m_nompav);
 						}
 						else if (param.Definition.Name == "Elevation")
 						{
-							param.Set(UtilRev.GeoCMP(rstav.m_cota));
+							param.Set(UtilRev.GeoCMP(rstpav.m_cota));
 						}
 						else if (param.Definition.Name == UNIQUEIDTQS)
-							param.Set(rstav.m_id);
+							param.Set(rstpav.m_id);
 					}
 				}
 			}
 			prg.Parent.Update();
-			foreach (RSTPav rstav in this.m_pavimentos_criar)
+			foreach (RSTPav rstpav in this.m_pavimentos_criar)
 			{
-				textbox.AppendText(DateTime.Now.ToString() + " - Criando pavimento = " + rstav.m_nompav + " : " + rstav.m_id + "\r\n");
+				textbox.AppendText(DateTime.Now.ToString() + " - Criando pavimento = " + rstpav.m_nompav + " : " + rstpav.m_id + "\r\n");
 				textbox.Update();
 				prg.PerformStep();
 				prg.Update();
-				Level le = CriarNiveisModelador(rstav.m_id, rstav.m_cota, rstav.m_nompav);
+				Level le = CriarNiveisModelador(rstpav.m_id, rstpav.m_cota, rstpav.m_nompav);
 				if (le != null)
 				{
-					if (!(m_level.ContainsKey(rstav.m_id)))
+					if (!(m_level.ContainsKey(rstpav.m_id)))
 					{
-						m_level.Add(rstav.m_id, le);
-						if (!m_levelname.ContainsKey(rstav.m_nompav))
+						m_level.Add(rstpav.m_id, le);
+						if (!m_levelname.ContainsKey(rstpav.m_nompav))
 						{
-							m_levelname.Add(rstav.m_nompav, rstav.m_id);
+							m_levelname.Add(rstpav.m_nompav, rstpav.m_id);
 						}
 						ElementId idx = new ElementId();
 						idx.Value = le.Id.Value;
-						if (!m_ref_ids.ContainsKey(rstav.m_id)) m_ref_ids.Add(rstav.m_id, idx);
+						if (!m_ref_ids.ContainsKey(rstpav.m_id)) m_ref_ids.Add(rstpav.m_id, idx);
 					}
 				}
 			}

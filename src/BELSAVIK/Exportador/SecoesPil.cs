@@ -67,12 +67,12 @@ namespace VALDEVIK.BELSAVIK.Exportador
         /// </summary>
         public bool EntrarSecaoPilar(Family family)
         {
-            bool order = false;
-            if (family == null) return order;
+            bool achou = false;
+            if (family == null) return achou;
 
             if (family.Name == SECPILRET)  // pilar retangular deve ser usada quando tem
             {
-                order = false;
+                achou = false;
                 foreach (object o in family.Symbols)
                 {
                     FamilySymbol fs = o as FamilySymbol;
@@ -88,9 +88,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
                     {
                         m_famsymret.Add(fs.Name, fs);
                     }
-                    order = true;
+                    achou = true;
                 }
-                return order;
+                return achou;
             }
             else
             {
@@ -100,7 +100,7 @@ namespace VALDEVIK.BELSAVIK.Exportador
                     string x = family.Name.Substring(0, n);
                     if (x == PREFPOLI)
                     {
-                        order = false;
+                        achou = false;
                         foreach (object o in family.Symbols)
                         {
                             FamilySymbol fs = o as FamilySymbol;
@@ -113,14 +113,14 @@ namespace VALDEVIK.BELSAVIK.Exportador
                             {
                                 m_famsympol.Add(fs.Name, fs);
                             }
-                            order = true;
+                            achou = true;
                         }
-                        return order;
+                        return achou;
                     }
                 }
 
                 // sobrou as seções v-shaped etc
-                order = false;
+                achou = false;
                 foreach (object o in family.Symbols)
                 {
                     FamilySymbol fs = o as FamilySymbol;
@@ -133,9 +133,9 @@ namespace VALDEVIK.BELSAVIK.Exportador
                     {
                         m_famsymout.Add(fs.Name, fs);
                     }
-                    order = true;
+                    achou = true;
                 }
-                return order;
+                return achou;
             }
         }
 
@@ -297,25 +297,25 @@ namespace VALDEVIK.BELSAVIK.Exportador
 
                 // True means every required L/A value exists on the symbol and is within 0.01 of
                 // the needed value.
-                bool erro = true;
+                bool atende = true;
                 foreach (KeyValuePair<string, double> po in ordsLA)
                 {
                     string nom = po.Key;
                     double ord = po.Value;
                     if (!dicmap.ContainsKey(nom))
                     {
-                        erro = false;
+                        atende = false;
                         break;
                     }
                     double ord1 = dicmap[nom];
                     if (Math.Abs(ord - ord1) > 0.01)
                     {
-                        erro = false;
+                        atende = false;
                         break;
                     }
                 }//end foreach SortedDictionary<string, double>
 
-                if (erro)
+                if (atende)
                 {
                     fsfam = fs;
                     break;
@@ -445,18 +445,18 @@ namespace VALDEVIK.BELSAVIK.Exportador
             // registered.
             m_famsymout.Add(nomcirc, fsc);
 
-            bool erro = false;
+            bool achou = false;
             foreach (Parameter param in fsc.Parameters)
             {
                 string nomparam = param.Definition.Name;
                 if (nomparam == "b")
                 {
                     param.Set(UtilRev.GeoCMP(rstpilar.m_diam));  // jeito correto de alterar o parametro; em meter
-                    erro = true;
+                    achou = true;
                     break;
                 }
             }
-            if (!erro)
+            if (!achou)
             {
                 System.Windows.Forms.MessageBox.Show(string.Format("Parâmetro \"b\" não achado na família [{0}]", nomcirc));
                 return null;
@@ -468,23 +468,23 @@ namespace VALDEVIK.BELSAVIK.Exportador
         public FamilySymbol CarregarFamilia(Autodesk.Revit.Application revit, string nomfam)
         {
             SecoesPil.Platform platform = GetPlatform();
-            bool order = false;
+            bool sistema64 = false;
             // On a 64-bit OS the 32-bit registry view under Wow6432Node is read. Unknown
             // architectures are treated like 32-bit.
-            if (platform.ToString() == "X64") order = true;
-            else order = false;
+            if (platform == SecoesPil.Platform.X64) sistema64 = true;
+            else sistema64 = false;
 
-            string nadaConstr = "";
-            if (order)
-                nadaConstr = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\VALDEVIK";
+            string chaveRegistro = "";
+            if (sistema64)
+                chaveRegistro = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\VALDEVIK";
             else
-                nadaConstr = "HKEY_LOCAL_MACHINE\\SOFTWARE\\VALDEVIK";
+                chaveRegistro = "HKEY_LOCAL_MACHINE\\SOFTWARE\\VALDEVIK";
             // GetValue gives null when the key is missing and "" when the value is missing; both
             // are rejected below.
-            string caminhoRST = (string)Registry.GetValue(nadaConstr, "RST2009", "");
+            string caminhoRST = (string)Registry.GetValue(chaveRegistro, "RST2009", "");
             if (string.IsNullOrEmpty(caminhoRST))
             {
-                System.Windows.Forms.MessageBox.Show(string.Format("Chave [{0}\\{1}] não achada", nadaConstr, "RST2009"));
+                System.Windows.Forms.MessageBox.Show(string.Format("Chave [{0}\\{1}] não achada", chaveRegistro, "RST2009"));
                 return null;
             }//end if
 
