@@ -10,8 +10,7 @@ namespace VALDEVIK.GeomCS
     /// </summary>
     public class CGeom
     {
-        #region geomatria
-        #region
+        #region geometria
 
         /// <summary>
         /// Coordinate tolerance: two values closer than this count as equal in point tests,
@@ -34,10 +33,8 @@ namespace VALDEVIK.GeomCS
         /// concurrent callers would overwrite each other.
         /// </summary>
         public static double glb_a, glb_b, glb_c, glb_d, glb_e;
-        #endregion
 
         #region Pegar Informações de Geometria
-        #region
 
         public static void Geopre(double precisao)
         {
@@ -1153,7 +1150,6 @@ namespace VALDEVIK.GeomCS
         }
 
         #region Transformação de Ângulos
-        #region
 
         /// <summary>
         /// Converte um angulo de graus para radianos
@@ -1174,9 +1170,7 @@ namespace VALDEVIK.GeomCS
         {
             return (angrad * 180.00 / PI);
         }
-        #endregion
 
-        #endregion
         #endregion
         #endregion
         #endregion
