@@ -405,15 +405,13 @@ namespace VALDEVIK.GeomCS
         {
             double dis;
             double a, b, c;
-            // The outputs are deliberately routed into renamed locals: b and c are the x and y
-            // coefficients, and a is the constant.
-            Geocoe(x1, y1, x2, y2, out b, out c, out a);
+            Geocoe(x1, y1, x2, y2, out a, out b, out c);
 
-            dis = Math.Sqrt(b * b + c * c);
+            dis = Math.Sqrt(a * a + b * b);
             if (Math.Abs(dis) < delprec)
                 return 0.0;
 
-            dis = Math.Abs(b * x + c * y + a) / dis;
+            dis = Math.Abs(a * x + b * y + c) / dis;
             return dis;
         }
 

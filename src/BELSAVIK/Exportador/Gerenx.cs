@@ -118,10 +118,10 @@ namespace VALDEVIK.BELSAVIK.Exportador
 		//************ importfromtqs *************
 		// Faz a importação dos dados do VALDEVIK para modelador completo.
 		//****************************************
-		// rstdat_rtl -> Dados de pavimentos que foram anteriormente extraídos do Revit
-		// rstdat_valdevik -> Dados extraídos do VALDEVIK agora agora.
+		// rstdat_rst -> Dados de pavimentos que foram anteriormente extraídos do Revit
+		// rstdat_valdevik -> Dados extraídos do VALDEVIK agora.
 		public void importfromtqs(
-			RSTDat rstdat_rst,		// Dados anteriormente gravados no Reivit
+			RSTDat rstdat_rst,		// Dados anteriormente gravados no Revit
 			RSTDat rstdat_valdevik,		// Dados recém extraídos do VALDEVIK
 			TextBox textbox,		// Janela para exibição dos movimentos
 			ProgressBar prg,		// Barra para indicar o progresso das operações
