@@ -1306,7 +1306,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 					MessageBox.Show(string.Format("Não é possível criar pilar a partir da família [{0}]", inst.Name));
 					return;
 				}
-				//+++=========
 				int pilarcircular = 0;
 				double diampil = 0;
 				Autodesk.Revit.Symbols.FamilySymbol sym = inst.Symbol;
@@ -1324,7 +1323,6 @@ namespace VALDEVIK.BELSAVIK.Exportador
 						}
 					}
 				}
-				//+++=========
 				RSTPilar rstpilar = new RSTPilar(SetIDSpecif(inst));
 				rstpilar.m_pavinf = rstpavinf.m_nompav;
 				rstpilar.m_pavsup = rstpavsup.m_nompav;
